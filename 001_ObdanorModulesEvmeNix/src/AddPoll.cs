@@ -10,7 +10,7 @@ using DotNetNuke.Entities.Modules;
 using System.Text;
 namespace Obdanor.Modules.EvmeNix
 {
-    public class AddPoll : PortalModuleBase
+    public class AddPoll : PortalModuleBase, IHttpHandler
     {
         EvmeNixController objEvmeNixs;
         protected void Page_Load(object sender, EventArgs e)
@@ -65,10 +65,13 @@ namespace Obdanor.Modules.EvmeNix
             {
 
                 Page page = new Page();
+                // AddPoll.ascx lies beside this handler; the page is given the handler's path so
+                // that Mono resolves the relative control path from there.
+                page.AppRelativeVirtualPath = context.Request.AppRelativeCurrentExecutionFilePath;
                 UserControl usercontrol = (UserControl)page.LoadControl("AddPoll.ascx");
 
                 page.Controls.Add(usercontrol);
-                context.Server.Execute(page, sw, false);
+                context.Server.Execute(page, sw, true);
                 context.Response.ContentType = "text/html";
                 context.Response.Write(sw.GetStringBuilder().ToString());
 
