@@ -4,6 +4,10 @@
 <asp:UpdatePanel ID="up1" runat="server">
     <ContentTemplate>
         <asp:HiddenField ID="hdLink" runat="server" />
+        <script type="text/javascript">
+            $(document).on('click', '#<%= cbIsGraph.ClientID %>', function () { $('#<%= trMaxGraphWidth.ClientID %>').toggle(this.checked); });
+            $(document).on('click', '#<%= cbIsCaptcha.ClientID %>', function () { $('#<%= trCaptchaType.ClientID %>').toggle(this.checked); });
+        </script>
         <table cellpadding="4" cellspacing="0" border="0" width="100%">
             <tr>
                 <td class="SubHead">
