@@ -64,7 +64,6 @@ namespace DotNetNuke.Security.Roles
     public class RoleInfo
     {
         public int RoleID { get; set; }
-        public int PortalID { get; set; }
         public string RoleName { get; set; }
     }
 
@@ -118,18 +117,14 @@ namespace DotNetNuke.Entities.Modules.Actions
     {
         public int ID { get; set; }
         public string Title { get; set; }
-        public string CommandName { get; set; }
         public string Url { get; set; }
-        public SecurityAccessLevel Secure { get; set; }
-        public bool Visible { get; set; }
-        public bool NewWindow { get; set; }
     }
 
     public class ModuleActionCollection : List<ModuleAction>
     {
         public ModuleAction Add(int ID, string Title, string CmdName, string CmdArg, string Icon, string Url, bool UseActionEvent, SecurityAccessLevel Secure, bool Visible, bool NewWindow)
         {
-            ModuleAction action = new ModuleAction { ID = ID, Title = Title, CommandName = CmdName, Url = Url, Secure = Secure, Visible = Visible, NewWindow = NewWindow };
+            ModuleAction action = new ModuleAction { ID = ID, Title = Title, Url = Url };
             Add(action);
             return action;
         }
