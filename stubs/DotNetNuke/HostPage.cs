@@ -25,6 +25,7 @@ namespace DotNetNuke.Framework
         private ModuleInfo _module;
         private Control _pane;
         private UserInfo _user;
+        private bool _isEditor;
 
         private string Ctl { get { return Request.QueryString["ctl"] ?? ""; } }
 
@@ -33,6 +34,7 @@ namespace DotNetNuke.Framework
             base.OnInit(e);
             _pane = Form.FindControl("ContentPane");
             _user = UserController.GetCurrentUserInfo();
+            _isEditor = _user.IsSuperUser || new RoleController().GetRolesByUser(_user.UserID, 0).Contains("Administrators");
             int tabId = int.Parse(Request.QueryString["tabid"] ?? "1");
             string mid = Request.QueryString["mid"];
             _module = mid == null ? null : new ModuleController().GetModule(int.Parse(mid));
@@ -85,15 +87,10 @@ namespace DotNetNuke.Framework
             _pane.Controls.Add(new LiteralControl(html));
         }
 
-        private bool IsEditor
-        {
-            get { return _user.IsSuperUser || new RoleController().GetRolesByUser(_user.UserID, 0).Contains("Administrators"); }
-        }
-
         private bool RequireEditor()
         {
-            if (!IsEditor) Response.Redirect(Globals.NavigateURL() + "&ctl=Login", false);
-            return IsEditor;
+            if (!_isEditor) Response.Redirect(Globals.NavigateURL() + "&ctl=Login", false);
+            return _isEditor;
         }
 
         private static IEnumerable<XmlElement> Definitions()
@@ -141,7 +138,7 @@ namespace DotNetNuke.Framework
                 PortalModuleBase control = LoadModuleControl(module, key);
                 body.Controls.Add(control);
                 _loaded.Add(control);
-                if (IsEditor && key == "")
+                if (_isEditor && key == "")
                 {
                     string actions = "";
                     IActionable actionable = control as IActionable;
