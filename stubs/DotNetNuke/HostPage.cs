@@ -148,6 +148,7 @@ namespace DotNetNuke.Framework
                     }
                     foreach (string hostKey in new[] { "Settings", "Export", "Import" })
                     {
+                        if (hostKey == "Settings" && ModuleControl(module, hostKey) == null) continue;
                         actions += "<a href=\"" + Globals.NavigateURL(module.TabID) + "&ctl=" + hostKey + "&mid=" + module.ModuleID + "\">" + hostKey + "</a> ";
                     }
                     body.Controls.AddAt(0, new LiteralControl("<div class=\"actions\">" + actions + "</div>"));
