@@ -21,6 +21,12 @@ namespace Obdanor.Tests
             if (user != null) Get("ctl=Login&user=" + user);
         }
 
+        /// <summary>Sends this header with every later request.</summary>
+        public void Header(string name, string value)
+        {
+            client.DefaultRequestHeaders.Add(name, value);
+        }
+
         public string Get(string query)
         {
             return Html = Read(client.GetAsync(Root + "/Default.aspx?tabid=1&" + query).Result);

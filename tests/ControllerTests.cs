@@ -43,12 +43,12 @@ namespace Obdanor.Tests
         [Fact]
         public void SliderExportImportRoundTrip()
         {
-            sliders.AddSlider(new SliderInfo { ModuleId = 201, Content = "Sea \"view\"", CreatedByUser = 2, ItemPath = "sea.png", ItemTitle = "Sea" });
+            sliders.AddSlider(new SliderInfo { ModuleId = 201, Content = "Sea \"view\"", CreatedByUser = 2, ItemPath = "sea.png", ItemTitle = "Sea", ItemSummary = "Blue", ItemDescription = "Waves & sand" });
             string xml = sliders.ExportModule(201);
-            Assert.Equal("<Sliders><Slider><content>Sea &quot;view&quot;</content></Slider></Sliders>", xml);
+            Assert.Equal("<Sliders><Slider><content>Sea &quot;view&quot;</content><itempath>sea.png</itempath><itemtitle>Sea</itemtitle><itemsummary>Blue</itemsummary><itemdescription>Waves &amp; sand</itemdescription></Slider></Sliders>", xml);
             sliders.ImportModule(202, xml, "5.0", 2);
             Assert.Equal(xml, sliders.ExportModule(202));
-            Assert.Equal("", sliders.GetSliders(202)[0].ItemPath);
+            Assert.Equal("Waves & sand", sliders.GetSliders(202)[0].ItemDescription);
         }
 
         [Fact]

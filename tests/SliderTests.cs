@@ -39,7 +39,7 @@ namespace Obdanor.Tests
 
             admin.Get("ctl=EditItem&mid=2&ItemId=" + item.ItemId);
             Assert.Contains("value=\"Sea\"", admin.Html);
-            admin.Click("lbSave", "tbTitle", "Sea at night");
+            admin.Post("lbSave", "", new[] { "tbTitle", "Sea at night" }, Image("fuItem", "sea-" + item.ItemId + ".aspx"));
             Assert.Equal(file, Stored(i => i.ItemId == item.ItemId).ItemPath);
             Assert.Equal("Sea at night", Stored(i => i.ItemId == item.ItemId).ItemTitle);
         }
@@ -50,10 +50,11 @@ namespace Obdanor.Tests
             string tag = Guid.NewGuid().ToString("N");
             Browser admin = new Browser("admin");
             admin.Get("ctl=Edit&mid=2");
-            admin.Post("lbImageUpload", "", new string[0], Image("my_file_element", "one" + tag + ".png"), Image("my_file_element", "two" + tag + ".png"));
+            admin.Post("lbImageUpload", "", new string[0], Image("my_file_element", "one" + tag + ".png"), Image("my_file_element", "two" + tag + ".png"), Image("my_file_element", "three" + tag + ".aspx"));
             Assert.Equal("one" + tag + ".png", Stored(i => i.ItemTitle == "one" + tag).ItemPath);
             Assert.Equal("two" + tag, Stored(i => i.ItemTitle == "two" + tag).ItemDescription);
             Assert.Contains("two" + tag, admin.Html);
+            Assert.DoesNotContain(sliders.GetSliders(2), i => i.ItemTitle == "three" + tag);
         }
 
         [Fact]
@@ -71,6 +72,9 @@ namespace Obdanor.Tests
             admin.Post(update(), "", new[] { "tbItemTitle", tag + "b", "tbItemSummary", "S", "tbItemDescription", "D" });
             Assert.Equal(new[] { tag + "b", "S", "D", "keep.png" }, new[] { Stored(i => i.ItemId == itemId) }.SelectMany(i => new[] { i.ItemTitle, i.ItemSummary, i.ItemDescription, i.ItemPath }));
 
+            admin.Post("gvItemList", "Edit$" + row(), new string[0]);
+            admin.Post(update(), "", new string[0], Image("fuImageEdit", tag + ".ashx"));
+            Assert.Equal("keep.png", Stored(i => i.ItemId == itemId).ItemPath);
             admin.Post("gvItemList", "Edit$" + row(), new string[0]);
             admin.Post(update(), "", new string[0], Image("fuImageEdit", tag + ".png"));
             Assert.Equal(tag + ".png", Stored(i => i.ItemId == itemId).ItemPath);

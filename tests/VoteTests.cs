@@ -43,6 +43,10 @@ namespace Obdanor.Tests
             Browser user = new Browser("user");
             Assert.Contains("type=\"radio\"", user.Html);
             Assert.DoesNotContain("tbName", user.Html);
+            user.Click("lbValidateCaptcha", "tbMsg", "No answer");
+            Assert.Contains("type=\"radio\"", user.Html);
+            Assert.Empty(Votes());
+            Assert.Empty(mail.Messages);
             user.Click("lbValidateCaptcha", "RadioButtonList1", answerIds[1].ToString(), "tbMsg", "Blue is calm");
             Assert.Contains("100.00%", user.Html);
             Assert.Contains("Blue is calm", user.Html);
@@ -65,23 +69,30 @@ namespace Obdanor.Tests
             NewPoll("", 1, 0, 0, 0);
             Browser host = new Browser("host");
             Assert.Contains("type=\"checkbox\"", host.Html);
+            host.Click("lbValidateCaptcha");
+            Assert.Contains("type=\"checkbox\"", host.Html);
             host.Click("lbValidateCaptcha", "CheckBoxList1$0", answerIds[0].ToString(), "CheckBoxList1$1", answerIds[1].ToString());
             Assert.Equal(2, Regex.Matches(host.Html, "50.00%").Count);
             Assert.Equal(answerIds, Votes().OrderBy(a => a));
         }
 
         [Fact]
-        public void AnonymousVotesOnlyWhenAllowedAndOnce()
+        public void OnlyAllowedRolesVoteAndAnonymousOnlyOnce()
         {
-            NewPoll("1,", 0, 1, 0, 0);
+            NewPoll("12,", 0, 1, 0, 0);
+            Assert.DoesNotContain("type=\"radio\"", new Browser("user").Html);
+            new ModuleController().UpdateModuleSetting(1, "EvmeNix_Settings", "1,");
             Assert.DoesNotContain("type=\"radio\"", new Browser().Get(""));
             new ModuleController().UpdateModuleSetting(1, "EvmeNix_Settings", "1,-3,");
             Browser visitor = new Browser();
             visitor.Get("");
             visitor.Click("lbValidateCaptcha", "RadioButtonList1", answerIds[0].ToString(), "tbMsg", "Hi", "tbName", "Ann", "tbEmail", "ann@localhost", "tbLocation", "Here");
             Assert.Equal("127.0.0.1", polls.GetZalnebexPollUserIp(1, itemId, "127.0.0.1").IpAddress);
-            Assert.Contains("To: ann@localhost", Assert.Single(mail.Messages));
+            Assert.Empty(mail.Messages);
             Assert.DoesNotContain("type=\"radio\"", new Browser().Get(""));
+            Browser forwarded = new Browser();
+            forwarded.Header("X-Forwarded-For", "127.0.0.2");
+            Assert.DoesNotContain("type=\"radio\"", forwarded.Get(""));
         }
 
         [Fact]
@@ -119,6 +130,7 @@ namespace Obdanor.Tests
         public void ResultsPageShowsPercentagesAndComments()
         {
             NewPoll("1,-3,", 0, 1, 0, 0);
+            polls.AddZalnebexPollComment(new ZalnebexPollCommentInfo { CreatedByUser = 99, Message = "Gone user", Name = "Old", ModuleId = 1, ItemId = itemId });
             new Browser("user").Click("lbValidateCaptcha", "RadioButtonList1", answerIds[0].ToString(), "tbMsg", "Red!");
             Browser visitor = new Browser();
             visitor.Get("");
@@ -130,6 +142,7 @@ namespace Obdanor.Tests
             Assert.Equal(2, Regex.Matches(admin.Html, ">50%<").Count);
             Assert.Matches("<td>Registered User</td><td>user@localhost</td><td>Userburg</td><td>Red!</td>", admin.Html);
             Assert.Matches("<td>Ann</td><td>ann@localhost</td><td>Here</td><td>Blue!</td>", admin.Html);
+            Assert.Matches("<td>Old</td><td>&nbsp;</td><td>&nbsp;</td><td>Gone user</td>", admin.Html);
         }
     }
 }

@@ -98,8 +98,9 @@ namespace Obdanor.Modules.EvmeNix
                         ViewState["ItemId"] = id;
                         EvmeNixInfo pollQuestionInfo = objEvmeNixs.GetEvmeNix(this.ModuleId, id);
                         tbPollTitle.Text = pollQuestionInfo.PollTitle;
-                        tbStartDate.Text = pollQuestionInfo.StartDate.ToShortDateString();
-                        tbEndDate.Text = pollQuestionInfo.EndDate.ToShortDateString();
+                        // Filled as month/day/year whatever the server culture, the form ConvertDateTime reads.
+                        tbStartDate.Text = pollQuestionInfo.StartDate.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                        tbEndDate.Text = pollQuestionInfo.EndDate.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                         tbQuestion.Text = pollQuestionInfo.Question;
                         tbInformation.Text = pollQuestionInfo.Information;
 
@@ -327,6 +328,7 @@ namespace Obdanor.Modules.EvmeNix
             {
                 maxid = maxReader.GetInt32(0);
             }
+            maxReader.Close();
 
 
 

@@ -54,6 +54,7 @@ namespace Obdanor.Modules.EvmeNix
             {
                 CountOfVote = VoteCount.GetInt32(0);
             }
+            VoteCount.Close();
             if ((CountOfVote > 0))
             {
                 for (int j = 0; j < dt.Rows.Count; j++)
@@ -66,6 +67,7 @@ namespace Obdanor.Modules.EvmeNix
                         int VoteAnsCount = dtVote.GetInt32(0);
                         lblVoteRatio.Text = lblVoteRatio.Text + "<tr><td colspan='2'>" + Server.HtmlEncode(Ans) + "</td></tr><tr><td colspan='2'><table cellpadding='0' cellspacing='0' border='0' width='100%'><tr><td style='background-color:#22C72C;border:1px solid #ffffff' width='" + (VoteAnsCount * 100) / CountOfVote + "%'>&nbsp;</td><td width='" + (100 - ((VoteAnsCount * 100) / CountOfVote)) + "%'>&nbsp;</td></tr></table></td><td>" + ((VoteAnsCount * 100) / CountOfVote) + "%</td></tr>";
                     }
+                    dtVote.Close();
                 }
             }
             lblVoteRatio.Text = lblVoteRatio.Text + "</table>";
@@ -81,9 +83,13 @@ namespace Obdanor.Modules.EvmeNix
 
                         UserController uc = new UserController();
                         UserInfo ui = uc.GetUser(PortalId, UId);
-                        objEvmeNixCmt.Name = ui.FirstName +" "+ ui.LastName;
-                        objEvmeNixCmt.Email = ui.Email;
-                        objEvmeNixCmt.Location = ui.Profile.City;
+                        // An account deleted since leaves the comment with what it was saved with.
+                        if (ui != null)
+                        {
+                            objEvmeNixCmt.Name = ui.FirstName +" "+ ui.LastName;
+                            objEvmeNixCmt.Email = ui.Email;
+                            objEvmeNixCmt.Location = ui.Profile.City;
+                        }
                     }
                 }
                 GridView1.DataSource = objEvmeNixComment;

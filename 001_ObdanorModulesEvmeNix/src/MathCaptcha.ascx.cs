@@ -39,7 +39,8 @@ namespace Obdanor.Modules.EvmeNix
             }
             int result = expectedResult.Value;
 
-            int UserInput=0;
+            // stays null when the answer is not a number, so it never matches
+            int? UserInput=null;
             try
             {
                 UserInput = int.Parse(TextBox1.Text);

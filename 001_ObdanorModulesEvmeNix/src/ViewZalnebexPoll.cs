@@ -101,17 +101,19 @@ namespace Obdanor.Modules.EvmeNix
         private string GetIpAddress()
         {
 
-            string ipAddress = Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-
-
-            if (ipAddress == null)
-                ipAddress = Request.ServerVariables["REMOTE_ADDR"];
+            // The address the request came from; a forwarded-for header is set by the client and is not used.
+            string ipAddress = Request.ServerVariables["REMOTE_ADDR"];
 
 
             return ipAddress;
         }
         protected void lbValidateCaptcha_Click(object sender, EventArgs e)
         {
+            // Without a chosen answer there is no vote; the form stays as it is.
+            if ((rblAns != null && rblAns.SelectedItem == null) || (cblAns != null && cblAns.SelectedItem == null))
+            {
+                return;
+            }
             if (!(trCaptcha.Visible && ctlCaptcha.IsValid == false))
             {
                 if (trMathCaptcha.Visible && MathCaptcha1.checkValid() == false)
@@ -195,7 +197,11 @@ namespace Obdanor.Modules.EvmeNix
                     }
                     strHostEmail = HostSettings.GetHostSetting("HostEmail");
 
-                    sendEmail(strMsgBody, strAdminEmail, strUserEmail,strHostEmail);
+                    // Mail goes only to a signed-in voter's own address; an address typed by a visitor is not theirs for sure.
+                    if (UserId >= 0)
+                    {
+                        sendEmail(strMsgBody, strAdminEmail, strUserEmail,strHostEmail);
+                    }
 
                 }
             }
@@ -256,7 +262,8 @@ namespace Obdanor.Modules.EvmeNix
 
                         RoleInfo role = objRole.GetRoleByName(PortalId, item);
                         MVote = objEvmeNixsRoles.GetEvmeNixUser(ModuleId, ItemId, UserId);
-                        if ((Roles.Contains(role.RoleID.ToString()) || UserId == 2) && (MVote == null))
+                        // Roles holds whole role ids, each followed by a comma; -1 is All Users, and administrators may always vote.
+                        if ((("," + Roles).Contains("," + role.RoleID + ",") || ("," + Roles).Contains(",-1,") || role.RoleID == PortalSettings.AdministratorRoleId) && (MVote == null))
                         {
                             IsAllow = true;
                             break;
@@ -414,6 +421,7 @@ namespace Obdanor.Modules.EvmeNix
                 {
                     CountOfVote = VoteCount.GetInt32(0);
                 }
+                VoteCount.Close();
                 if ((CountOfVote > 0))
                 {
                     for (int j = 0; j < dt.Rows.Count; j++)
@@ -426,6 +434,7 @@ namespace Obdanor.Modules.EvmeNix
                             int VoteAnsCount = dtVote.GetInt32(0);
                             lblVoteRatio.Text = lblVoteRatio.Text + "<tr><td colspan='2'>" + Server.HtmlEncode(Ans) + "</td></tr><tr><td colspan='2'><table cellpadding='0' cellspacing='0' border='0' width='100%'><tr><td style='background-color:#22C72C;border:1px solid #ffffff' width='" + (VoteAnsCount * 100) / CountOfVote + "%'>&nbsp;</td><td width='" + (100 - ((VoteAnsCount * 100) / CountOfVote)) + "%'>&nbsp;</td></tr></table></td><td>" + (((VoteAnsCount * 100.00) / CountOfVote)).ToString("0.00") + "%</td></tr>";
                         }
+                        dtVote.Close();
                     }
                 }
 

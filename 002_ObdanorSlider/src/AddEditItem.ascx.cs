@@ -54,13 +54,16 @@ namespace Obdanor.Slider
         {
             // here the name of the uploaded file is taken.
             string filename = "";
-            if (fuItem.FileName != "")
+            // only an image is taken; any other file is left out as if none was chosen
+            if (fuItem.FileName != "" && SliderController.IsImageFile(fuItem.FileName))
             {
                 filename = Path.GetFileName(fuItem.PostedFile.FileName);
                 if (filename.IndexOf("\\") != -1)
                 {
                     filename = filename.Substring(filename.LastIndexOf("\\") + 1, filename.Length - filename.LastIndexOf("\\") - 1);
                 }               
+                // a name that is already taken gets a unique prefix, so no other item's image is overwritten
+                if (File.Exists(Server.MapPath("DesktopModules/Slider/Images/") + filename)) filename = Guid.NewGuid().ToString("N") + "_" + filename;
             }
             
             objSlider = new SliderController();

@@ -78,7 +78,8 @@ namespace Obdanor.Slider
                 HttpPostedFile hpfItem = hfc[i];
                 string filename = Path.GetFileName(hpfItem.FileName);
                
-                if (filename != "")
+                // ONLY IMAGE FILES ARE ADDED; ANY OTHER FILE IS LEFT OUT
+                if (filename != "" && SliderController.IsImageFile(filename))
                 {
                     if (filename.IndexOf("\\") != -1)
                     {
@@ -87,6 +88,8 @@ namespace Obdanor.Slider
 
                     int dotIndex = filename.LastIndexOf(".");
                     string title = dotIndex != -1 ? filename.Substring(0, dotIndex) : filename;
+                    // A NAME THAT IS ALREADY TAKEN GETS A UNIQUE PREFIX, SO NO OTHER ITEM'S IMAGE IS OVERWRITTEN
+                    if (File.Exists(Server.MapPath("DesktopModules/Slider/Images/") + filename)) filename = Guid.NewGuid().ToString("N") + "_" + filename;
                     //ADDING THE ITEM IN BATCH(WITH DEFULT VALUES, LATER THEY CAN BE UPDATED FROM ADD/EDIT ITEM USER CONTROL)
                     SliderInfo objSliderInfo = new SliderInfo();
                     objSliderInfo.ModuleId = ModuleId;
@@ -135,12 +138,14 @@ namespace Obdanor.Slider
             objSliderInfo.ItemSummary = ((TextBox)gvItemList.Rows[row].FindControl("tbItemSummary")).Text;
             objSliderInfo.ItemDescription = ((TextBox)gvItemList.Rows[row].FindControl("tbItemDescription")).Text;
             string filename = Path.GetFileName(((FileUpload)gvItemList.Rows[row].FindControl("fuImageEdit")).FileName);
-            if (filename != "")
+            // A FILE THAT IS NOT AN IMAGE IS NOT STORED, AND THE OLD IMAGE STAYS
+            if (filename != "" && SliderController.IsImageFile(filename))
             {
                 if (filename.IndexOf("\\") != -1)
                 {
                     filename = filename.Substring(filename.LastIndexOf("\\") + 1, filename.Length - filename.LastIndexOf("\\") - 1);
                 }
+                if (File.Exists(Server.MapPath("DesktopModules/Slider/Images/") + filename)) filename = Guid.NewGuid().ToString("N") + "_" + filename;
                 objSliderInfo.ItemPath = filename;
                 objSlider.UpdateSlider(objSliderInfo);
                 //IF USER TRY TO UPDATE AN ITEM INCLUDING NEW IMAGE THEN WE SAVE THE UPLOADED IMAGE IN SERVER

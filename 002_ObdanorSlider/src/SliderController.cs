@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Services.Search;
 using DotNetNuke.Entities.Modules;
@@ -74,6 +75,15 @@ namespace Obdanor.Slider
         }
 
         /// <summary>
+        /// whether an uploaded file is an image by its extension; only images go into the web-served Images folder
+        /// </summary>
+        /// <returns></returns>
+        public static bool IsImageFile(string filename)
+        {
+            return Array.IndexOf(new string[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, Path.GetExtension(filename).ToLowerInvariant()) != -1;
+        }
+
+        /// <summary>
         /// Builds the search items for all the sliders of a module
         /// </summary>
         /// <param name="ModInfo"></param>
@@ -109,6 +119,10 @@ namespace Obdanor.Slider
                 {
                     sb+=("<Slider>");
                     sb+= ("<content>" + XmlUtils.XMLEncode(CurrentSlider.Content) + "</content>");
+                    sb+= ("<itempath>" + XmlUtils.XMLEncode(CurrentSlider.ItemPath) + "</itempath>");
+                    sb+= ("<itemtitle>" + XmlUtils.XMLEncode(CurrentSlider.ItemTitle) + "</itemtitle>");
+                    sb+= ("<itemsummary>" + XmlUtils.XMLEncode(CurrentSlider.ItemSummary) + "</itemsummary>");
+                    sb+= ("<itemdescription>" + XmlUtils.XMLEncode(CurrentSlider.ItemDescription) + "</itemdescription>");
                     sb+=("</Slider>");
                 }
                 sb+=("</Sliders>");
@@ -131,6 +145,11 @@ namespace Obdanor.Slider
                 SliderInfo objslider = new SliderInfo();
                 objslider.ModuleId = ModuleID;
                 objslider.Content = xmlSlider.SelectSingleNode("content").InnerText;
+                // A template without the item nodes leaves those fields empty.
+                objslider.ItemPath = xmlSlider.SelectSingleNode("itempath")?.InnerText;
+                objslider.ItemTitle = xmlSlider.SelectSingleNode("itemtitle")?.InnerText;
+                objslider.ItemSummary = xmlSlider.SelectSingleNode("itemsummary")?.InnerText;
+                objslider.ItemDescription = xmlSlider.SelectSingleNode("itemdescription")?.InnerText;
                 objslider.CreatedByUser = UserId;
                 AddSlider(objslider);
             }

@@ -125,8 +125,8 @@ namespace Obdanor.Slider
                         sliderContent.Text += "</ul>";
 
                         // The list is checked only after the markup loop, which has already read
-                        // Count, so a null list throws there and is swallowed by the empty catch
-                        // below, leaving the Label untouched.
+                        // Count, so a null list throws there and is reported through the module
+                        // exception handler below.
                         if (lstSlider != null && lstSlider.Count > 0)
                         {
                             // The first item is preselected so the detail module has something to
@@ -147,8 +147,9 @@ namespace Obdanor.Slider
 
             }
 
-            catch (Exception) //Module failed to load
+            catch (Exception exc) //Module failed to load
             {
+                Exceptions.ProcessModuleLoadException(this, exc);
             }
 
         }
