@@ -17,7 +17,7 @@ do $$ begin if not exists (select from pg_roles where rolname = 'obdanor') then
     create role obdanor login password 'obdanor'; end if; end $$;
 create database obdanor owner obdanor;
 SQL
-    for f in stubs/Website/Host.sql 001_ObdanorModulesEvmeNix/src/Install.sql 002_ObdanorSlider/src/Install.sql; do
+    for f in stubs/Website/Host.sql Obdanor.Modules.EvmeNix/src/Install.sql Obdanor.Slider/src/Install.sql; do
         PGPASSWORD=obdanor psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U obdanor -d obdanor -f "$f"
     done
 }
@@ -27,9 +27,9 @@ layout() {
     rm -rf "$site" && mkdir -p "$site/bin" "$site/js" "$site/DesktopModules"
     cp stubs/Website/Default.aspx stubs/Website/web.config "$site/"
     cp -r stubs/Website/controls "$site/"
-    cp 001_ObdanorModulesEvmeNix/bin/Debug/net48/*.dll 002_ObdanorSlider/bin/Debug/net48/Obdanor.Slider.dll "$site/bin/"
-    cp -r 001_ObdanorModulesEvmeNix "$site/DesktopModules/EvmeNix"
-    cp -r 002_ObdanorSlider "$site/DesktopModules/Slider"
+    cp Obdanor.Modules.EvmeNix/bin/Debug/net48/*.dll Obdanor.Slider/bin/Debug/net48/Obdanor.Slider.dll "$site/bin/"
+    cp -r Obdanor.Modules.EvmeNix "$site/DesktopModules/EvmeNix"
+    cp -r Obdanor.Slider "$site/DesktopModules/Slider"
     rm -rf "$site"/DesktopModules/*/bin "$site"/DesktopModules/*/obj
     mkdir -p "$site/DesktopModules/Slider/Images"
     if [ -d stubs/scripts ]; then cp -r stubs/scripts/. "$site/DesktopModules/Slider/src/"; fi
