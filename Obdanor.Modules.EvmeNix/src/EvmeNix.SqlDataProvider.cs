@@ -97,11 +97,11 @@ namespace Obdanor.Modules.EvmeNix
         #region  Public Methods 
         public override IDataReader GetEvmeNixs(int ModuleId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixs"), ModuleId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixs"), ModuleId);
         }
         public override IDataReader GetEvmeNix(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNix"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNix"), ModuleId, ItemId);
         }
         public override void AddEvmeNix(int ModuleId, string Content, int UserId, string PollTitle, DateTime StartDate, DateTime EndDate, string Question, string Information, int SelectionType, int ResultSecurity, int IsGraph, int MaxBarGraphWidth, int IsPostComment, int IsCaptcha, int CaptchaType)
         {
@@ -119,11 +119,11 @@ namespace Obdanor.Modules.EvmeNix
 
         public override IDataReader GetEvmeNixQuesAnss(int ModuleId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAnss"), ModuleId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAnss"), ModuleId);
         }
         public override IDataReader GetEvmeNixQuesAns(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAns"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAns"), ModuleId, ItemId);
         }
         public override void AddEvmeNixQuesAns(string Answer,int AnswerOrder, int ModuleId, int ItemId)
         {
@@ -136,16 +136,16 @@ namespace Obdanor.Modules.EvmeNix
 
         public override IDataReader GetZalnebexPollVotes(int ModuleId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVotes"), ModuleId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVotes"), ModuleId);
         }
         public override IDataReader GetZalnebexPollVote(int ModuleId,int ItemId,int AnswerId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVote"), ModuleId, ItemId, AnswerId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVote"), ModuleId, ItemId, AnswerId);
         }
 
         public override IDataReader GetZalnebexPollComment(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollComment"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollComment"), ModuleId, ItemId);
         }
 
         public override void AddZalnebexPollVote(int AnswerId, int UserId, int ModuleId, int ItemId, string IpAddress)
@@ -160,32 +160,32 @@ namespace Obdanor.Modules.EvmeNix
 
         public override IDataReader GetEvmeNixQues(int ModuleId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQues"), ModuleId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQues"), ModuleId);
         }
 
         public override IDataReader GetEvmeNixAns(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAns"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixQuesAns"), ModuleId, ItemId);
         }
 
         public override IDataReader GetZalnebexPollLastItemId()
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollLastItemId"))));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollLastItemId"));
         }
 
         public override IDataReader GetZalnebexPollVoteCounts(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVoteCounts"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVoteCounts"), ModuleId, ItemId);
         }
 
         public override IDataReader GetZalnebexPollVoteCount(int ModuleId, int ItemId, int AnswerId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVoteCount"), ModuleId, ItemId, AnswerId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollVoteCount"), ModuleId, ItemId, AnswerId);
         }
 
         public override IDataReader GetEvmeNixAnswerOnly(int ModuleId, int ItemId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixAnswerOnly"), ModuleId, ItemId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixAnswerOnly"), ModuleId, ItemId);
         }
 
         public override void UpdateZalnebexPollDetail(int ModuleId, int ItemId,string PollTitle, DateTime StartDate, DateTime EndDate, string Question, string Information)
@@ -200,12 +200,12 @@ namespace Obdanor.Modules.EvmeNix
 
         public override IDataReader GetEvmeNixUser(int ModuleId, int ItemId, int UserId)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixUser"), ModuleId, ItemId, UserId)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetEvmeNixUser"), ModuleId, ItemId, UserId);
         }
 
         public override IDataReader GetZalnebexPollUserIp(int ModuleId, int ItemId, string IpAddress)
         {
-            return ((IDataReader)(SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollUserIp"), ModuleId, ItemId, IpAddress)));
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetZalnebexPollUserIp"), ModuleId, ItemId, IpAddress);
         }
         #endregion
         }

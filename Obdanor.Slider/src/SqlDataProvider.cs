@@ -93,13 +93,13 @@ namespace Obdanor.Slider
 
         public override IDataReader GetSliders(int ModuleId)
         {
-            return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetSliders"), ModuleId);
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetSliders"), ModuleId);
         }
         #endregion
         #region Slider_GetSlider
         public override IDataReader GetSlider(int ModuleId, int ItemId)
         {
-            return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetSlider"), ModuleId, ItemId);
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetSlider"), ModuleId, ItemId);
         }
         #endregion
         #region Slider_AddSlider
