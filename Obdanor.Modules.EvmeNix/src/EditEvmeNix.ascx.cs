@@ -496,8 +496,7 @@ namespace Obdanor.Modules.EvmeNix
             // Reads the text as month/day/year split on '/', so "3/14/2024" gives 14 March 2024;
             // text with fewer than three parts or non-numeric parts throws, and an out-of-range
             // month or day makes the DateTime constructor throw.
-            DateTime dt = new DateTime(int.Parse(words[2]), int.Parse(words[0]), int.Parse(words[1]));
-            return dt;
+            return new DateTime(int.Parse(words[2]), int.Parse(words[0]), int.Parse(words[1]));
         }
     }
 }

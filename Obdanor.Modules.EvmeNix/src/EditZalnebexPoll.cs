@@ -79,10 +79,8 @@ namespace Obdanor.Modules.EvmeNix
                 {
                     if (objEvmeNixCmt.CreatedByUser >= 0)
                     {
-                        int UId = objEvmeNixCmt.CreatedByUser;
-
                         UserController uc = new UserController();
-                        UserInfo ui = uc.GetUser(PortalId, UId);
+                        UserInfo ui = uc.GetUser(PortalId, objEvmeNixCmt.CreatedByUser);
                         // An account deleted since leaves the comment with what it was saved with.
                         if (ui != null)
                         {

@@ -60,12 +60,12 @@ namespace Obdanor.Modules.EvmeNix
                     RoleInfo role = new RoleInfo();
 
                     role.RoleName = "All Users";
-                    role.RoleID = int.Parse("-1");
+                    role.RoleID = -1;
                     aList.Add(role);
 
                     role = new RoleInfo();
                     role.RoleName = "Unauthenticated Users";
-                    role.RoleID = int.Parse("-3");
+                    role.RoleID = -3;
                     aList.Add(role);
 
                     gvVotePermissions.DataSource = aList;

@@ -102,10 +102,7 @@ namespace Obdanor.Modules.EvmeNix
         {
 
             // The address the request came from; a forwarded-for header is set by the client and is not used.
-            string ipAddress = Request.ServerVariables["REMOTE_ADDR"];
-
-
-            return ipAddress;
+            return Request.ServerVariables["REMOTE_ADDR"];
         }
         protected void lbValidateCaptcha_Click(object sender, EventArgs e)
         {
@@ -143,7 +140,7 @@ namespace Obdanor.Modules.EvmeNix
                         objEvmeNixVote.ModuleId = ModuleId;
                         if (UserId == -1)
                         {
-                            objEvmeNixVote.IpAddress = strIp.ToString();
+                            objEvmeNixVote.IpAddress = strIp;
                         }
                         objEvmeNixs.AddZalnebexPollVote(objEvmeNixVote);
                         strMsgBody = strMsgBody + "<tr><td>Answer:<td><td>" + rblAns.SelectedItem.Text + "</td></tr>";                        
@@ -161,7 +158,7 @@ namespace Obdanor.Modules.EvmeNix
                                 objEvmeNixVote.ModuleId = ModuleId;
                                 if (UserId == -1)
                                 {
-                                    objEvmeNixVote.IpAddress = strIp.ToString();
+                                    objEvmeNixVote.IpAddress = strIp;
                                 }
                                 objEvmeNixs.AddZalnebexPollVote(objEvmeNixVote);
 
@@ -460,7 +457,7 @@ namespace Obdanor.Modules.EvmeNix
 
             try
             {
-                string Retur = DotNetNuke.Services.Mail.Mail.SendMail(strHostEmail, strUserEmail, "", "New Vote/Comment Added", strMsgBody, "", "", _SMTPServer, _SMTPAuthentication, _SMTPUsername, _SMTPPassword);
+                DotNetNuke.Services.Mail.Mail.SendMail(strHostEmail, strUserEmail, "", "New Vote/Comment Added", strMsgBody, "", "", _SMTPServer, _SMTPAuthentication, _SMTPUsername, _SMTPPassword);
             }
             catch
             {
