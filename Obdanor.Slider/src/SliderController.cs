@@ -109,26 +109,26 @@ namespace Obdanor.Slider
         /// <returns></returns>
         public string ExportModule(int ModuleID)
         {
-            string sb="";
+            string strXML="";
             List<SliderInfo> Sliders = GetSliders(ModuleID);
             if (Sliders.Count != 0)
             {
 
-                sb+=("<Sliders>");
+                strXML += "<Sliders>";
                 foreach (SliderInfo CurrentSlider in Sliders)
                 {
-                    sb+=("<Slider>");
-                    sb+= ("<content>" + XmlUtils.XMLEncode(CurrentSlider.Content) + "</content>");
-                    sb+= ("<itempath>" + XmlUtils.XMLEncode(CurrentSlider.ItemPath) + "</itempath>");
-                    sb+= ("<itemtitle>" + XmlUtils.XMLEncode(CurrentSlider.ItemTitle) + "</itemtitle>");
-                    sb+= ("<itemsummary>" + XmlUtils.XMLEncode(CurrentSlider.ItemSummary) + "</itemsummary>");
-                    sb+= ("<itemdescription>" + XmlUtils.XMLEncode(CurrentSlider.ItemDescription) + "</itemdescription>");
-                    sb+=("</Slider>");
+                    strXML += "<Slider>";
+                    strXML += "<content>" + XmlUtils.XMLEncode(CurrentSlider.Content) + "</content>";
+                    strXML += "<itempath>" + XmlUtils.XMLEncode(CurrentSlider.ItemPath) + "</itempath>";
+                    strXML += "<itemtitle>" + XmlUtils.XMLEncode(CurrentSlider.ItemTitle) + "</itemtitle>";
+                    strXML += "<itemsummary>" + XmlUtils.XMLEncode(CurrentSlider.ItemSummary) + "</itemsummary>";
+                    strXML += "<itemdescription>" + XmlUtils.XMLEncode(CurrentSlider.ItemDescription) + "</itemdescription>";
+                    strXML += "</Slider>";
                 }
-                sb+=("</Sliders>");
+                strXML += "</Sliders>";
 
             }
-            return sb;
+            return strXML;
             
         }
 
