@@ -98,7 +98,7 @@ namespace Obdanor.Tests
             Assert.Contains("ctr3_lblTitle\" class=\"Head\">Item 1<", visitor.Html);
 
             int fifth = sliders.GetSliders(2)[4].ItemId;
-            Assert.Contains("xxx(" + fifth + ")", visitor.Html);
+            Assert.Contains("showItem(" + fifth + ")", visitor.Html);
             visitor.Submit("Button1", "hd", fifth.ToString());
             Assert.Contains("ctr3_lblTitle\" class=\"Head\">Item 5<", visitor.Html);
             Assert.Contains("Description 5", visitor.Html);

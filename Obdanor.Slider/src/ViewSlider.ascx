@@ -5,7 +5,7 @@
         <asp:HiddenField ID="hd" runat="server" />
         <asp:Button ID="Button1" runat="server" Text="Show" style="display:none" />
         <script type="text/javascript">
-            function xxx(id) {
+            function showItem(id) {
                 document.getElementById('<%= hd.ClientID %>').value = id;
                 document.getElementById('<%= Button1.ClientID %>').click();
             }
